@@ -4,10 +4,11 @@ using System.Collections;
 public class Enemy : Player {
 	public GameObject player;
 
-	void Update () {
+	public override void Update () {
 		// Looked up every frame, so aim falls back to the fixed point once no object tagged Player
 		// exists.
 		player = GameObject.FindGameObjectWithTag("Player");
+		base.Update();
 
 	}
 
