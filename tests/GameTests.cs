@@ -113,6 +113,7 @@ public class GameTests {
 		Assert.True(e.GetComponent<Rigidbody>().velocity.z > 0);
 		Assert.True(p.GetComponent<Rigidbody>().velocity.z < 0);
 		Wait(1.9f);
+		Assert.Contains(e.gameObject, Engine.live);
 		Assert.Contains(p.gameObject, Engine.live);
 		Wait(0.2f);
 		Assert.DoesNotContain(e.gameObject, Engine.live);
