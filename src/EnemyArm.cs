@@ -29,11 +29,11 @@ public class EnemyArm : Arm {
 		}
 		if (type == ArmType.Right && Econtroller.leanMode == Controller.LeanMode.Right) {
 			rotation -= new Vector3(1,0,0) * armSpeed * Time.deltaTime;
-			fullyOut = controller.leanLimit == controller.rotation.z;
+			fullyOut = -controller.leanLimit == controller.rotation.z;
 
 		}else if (type == ArmType.Left && Econtroller.leanMode == Controller.LeanMode.Left) {
 			rotation -= new Vector3(1,0,0) * armSpeed * Time.deltaTime;
-			fullyOut = -controller.leanLimit == controller.rotation.z;
+			fullyOut = controller.leanLimit == controller.rotation.z;
 
 		}else {
 			rotation.x += (Time.deltaTime * throwSpeed);
