@@ -70,7 +70,7 @@ public class Arm : MonoBehaviour {
 		fired = true;
 		// The thrower's own hitbox and cover, and the projectile's other colliders, are ignored so
 		// the throw does not hit itself at spawn.
-		GameObject myProj = Instantiate(player.projectile, throwPos.position, Quaternion.identity) as GameObject;
+		GameObject myProj = Instantiate(player.projectile, throwPos.position, Quaternion.identity);
 		foreach (Collider c in myProj.GetComponentsInChildren<Collider>()) {
 			Physics.IgnoreCollision(player.hitbox,c);
 			Physics.IgnoreCollision(player.coverHitbox,c);

@@ -12,7 +12,7 @@ public class EnemySpawnPoint : MonoBehaviour {
 		// Spawns at most one enemy per frame whenever the flag is set, and clears the flag
 		// straight away.
 		if (enemyDead) {
-			Player p = Instantiate(enemyPrefab, transform.position, transform.rotation) as Player;
+			Player p = Instantiate(enemyPrefab, transform.position, transform.rotation);
 			enemyDead = false;
 			// The spawned player reports its death back through this reference.
 			p.spawnPoint = this;

@@ -33,7 +33,7 @@ public class Gib : MonoBehaviour {
 
 	void SpawnGibs(int num) {
 		for (int i = 0; i < num; i++) {
-			GameObject g = Instantiate(gibPrefab, gibSpawn.position, Quaternion.identity) as GameObject;
+			GameObject g = Instantiate(gibPrefab, gibSpawn.position, Quaternion.identity);
 			Rigidbody r = g.GetComponent<Rigidbody>();
 			
 			// Each component is random in -1..1, scaled by the multiplier as a velocity change, so
