@@ -13,14 +13,14 @@ public class EnemyController : Controller {
 	}
 	
 	/// <summary>
-	/// Random.Range with ints excludes the upper bound, so test is -1, 0 or 1, each picked once per
+	/// Random.Range with ints excludes the upper bound, so choice is -1, 0 or 1, each picked once per
 	/// brainTick.
 	/// </summary>
 	IEnumerator Think() {
 		while (true) {
-			int test = Random.Range(-1,2);
+			int choice = Random.Range(-1,2);
 			yield return new WaitForSeconds(brainTick);
-			switch (test) {
+			switch (choice) {
 			case 0:
 				leanMode = LeanMode.None;
 				break;
